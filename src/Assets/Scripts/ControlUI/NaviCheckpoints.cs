@@ -1,0 +1,17 @@
+using UnityEditor;
+using UnityEngine;
+
+public class Navi : MonoBehaviour
+{
+    public GameObject CheckpointPrefab;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

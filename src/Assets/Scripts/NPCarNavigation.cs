@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class NPCarNavigation : MonoBehaviour
+{
+    private bool isOppositeDirection;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    private void setNavAgentAndPosition(Vector3 targetPosition)
+    {
+        this.gameObject.AddComponent<NavMeshAgent>();
+        setDestination(targetPosition);
+    }
+
+    private void setDestination(Vector3 targetPos)
+    {
+        NavMeshAgent agent = GetComponent<NavMeshAgent>();
+        agent.SetDestination(targetPos);
+    }
+}
