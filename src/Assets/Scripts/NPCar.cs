@@ -2,19 +2,22 @@ using UnityEngine;
 
 public class NPC : MonoBehaviour
 {
-    private static int targetFollowSec;
-    private static float lastTFChange;
+    private int targetFollowSec;
+    private float lastTFChange;
 
     private Vector3 targetPosition;
+    private Vector3 startPosition;
 
-    private static int minTargetFollowSec;
-    private static int maxTargetFollowSec;
+    private static int minTargetFollowSec = 5;
+    private static int maxTargetFollowSec = 10;
 
     public void createAt(Transform position)
     {
+        startPosition = position.position;
         lastTFChange = Time.time;
         targetFollowSec = maxTargetFollowSec;
-        targetPosition = Random.insideUnitSphere * 15;
+        targetPosition = startPosition + Random.insideUnitSphere * 15;
+        GetComponent<NPCarNavigation>().setNavAgentAndPosition(targetPosition);
     }
 
     // Start is called before the first frame update
@@ -34,7 +37,8 @@ public class NPC : MonoBehaviour
         {
             lastTFChange = Time.time;
             targetFollowSec = r.Next(minTargetFollowSec, maxTargetFollowSec + 1);
-            targetPosition = Random.insideUnitSphere * 15;
+            targetPosition = startPosition + Random.insideUnitSphere * 15;
+            GetComponent<NPCarNavigation>().setDestination(targetPosition);
         }
     }
 }

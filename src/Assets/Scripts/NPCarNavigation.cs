@@ -11,13 +11,13 @@ public class NPCarNavigation : MonoBehaviour
         
     }
 
-    private void setNavAgentAndPosition(Vector3 targetPosition)
+    public void setNavAgentAndPosition(Vector3 targetPosition)
     {
         this.gameObject.AddComponent<NavMeshAgent>();
         setDestination(targetPosition);
     }
 
-    private void setDestination(Vector3 targetPos)
+    public void setDestination(Vector3 targetPos)
     {
         NavMeshAgent agent = GetComponent<NavMeshAgent>();
         agent.SetDestination(targetPos);

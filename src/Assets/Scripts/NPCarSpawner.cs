@@ -3,7 +3,8 @@ using UnityEngine.AI;
 
 public class NPCSpawner : MonoBehaviour
 {
-    
+    public GameObject npcPrefab;
+    private const int npcsPerChunk = 2;
     public NPCSpawner()
     {
         
@@ -11,7 +12,11 @@ public class NPCSpawner : MonoBehaviour
 
     public void spawnNPCSOnChunk(float minX, float minY, float maxX, float max)
     {
-        
+        for (int i = 0; i < npcsPerChunk; i++)
+        {
+            GameObject npcCar = Instantiate(npcPrefab, new Vector3(Random.Range(minX, maxX), 0, Random.Range(minY, max)), Quaternion.identity);
+            npcCar.GetComponent<NPC>().createAt(npcCar.transform);
+        }
     }
 
 

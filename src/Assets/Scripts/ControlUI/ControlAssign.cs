@@ -46,8 +46,8 @@ public static class ControlAssign
         lastUpdate = Time.time;
         playerAssignments = new int[nControls];
 
-        assignNew();
         nextDurance = maxDurance;
+        assignNew();
     }
 
     public static void update()

@@ -13,6 +13,7 @@ public class LevelGenerator : MonoBehaviour
     public List<Chunk> StreetChunks;
 
     public GameObject Checkpoint;
+    public NPCSpawner npcSpawner;
 
 
     private Chunk currentChunk;
@@ -61,8 +62,10 @@ public class LevelGenerator : MonoBehaviour
         //generate our navigation plane
         GameObject nmplane = Instantiate(nmplanePrefab);
         nmplane.transform.parent = newChunk.transform;
-        nmplane.transform.position = new Vector3(0, -0.5f, 0);
+        nmplane.transform.localPosition = new Vector3(0, -0.5f, 0);
         NavMeshCreator.buildNavMesh(nmplane, 1.2f);
+        Vector3 center = newChunk.transform.position;
+        npcSpawner.spawnNPCSOnChunk(center.x - chunkdistance / 2, center.z - chunkdistance / 2, center.x + chunkdistance / 2, center.z + chunkdistance / 2);
 
         return newChunk;
 
