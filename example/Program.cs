@@ -21,6 +21,7 @@ public static class Program
         }
 
         LevelGenerator level = Scenes.buildGame();
+        Input.joystickNames = Enumerable.Range(1, 4).Select(i => "Controller " + i).ToArray();
         Input.axes["Vertical"] = args.Length > 2 ? float.Parse(args[2]) : 1;
         Input.axes["Horizontal"] = args.Length > 3 ? float.Parse(args[3]) : 0;
         GameManager.instance.startGame();

@@ -171,19 +171,22 @@ public class GameTests
     [Fact]
     public void onlyThePlayerCarCountsACrossroadsCheckpoint()
     {
-        LevelGenerator level;
-        CheckpointCounter checkpoint;
-        do
+        LevelGenerator level = null;
+        CheckpointCounter checkpoint = null;
+        for (int run = 0; run < 40 && (run < 20 || checkpoint == null); run++)
         {
             level = startGame();
-            checkpoint = Engine.FindObjectsOfType<CheckpointCounter>().FirstOrDefault();
+            foreach (CheckpointCounter placed in Engine.FindObjectsOfType<CheckpointCounter>())
+            {
+                checkpoint = placed;
+                Chunk crossroad = checkpoint.transform.parent.GetComponent<Chunk>();
+                Vector3 street = checkpoint.transform.position - crossroad.transform.position;
+                Assert.True(crossroad.isCrossroad);
+                Assert.Equal(20, street.magnitude, 3);
+                Assert.DoesNotContain(Engine.FindObjectsOfType<Chunk>(), c => Vector3.Distance(c.transform.position, crossroad.transform.position + street * 2.5f) < 1);
+            }
         }
-        while (checkpoint == null);
-        Chunk crossroad = checkpoint.transform.parent.GetComponent<Chunk>();
-        Vector3 street = checkpoint.transform.position - crossroad.transform.position;
-        Assert.True(crossroad.isCrossroad);
-        Assert.Equal(20, street.magnitude, 3);
-        Assert.DoesNotContain(Engine.FindObjectsOfType<Chunk>(), c => Vector3.Distance(c.transform.position, crossroad.transform.position + street * 2.5f) < 1);
+        Assert.True(checkpoint != null);
 
         GameObject other = new GameObject("Other car");
         other.AddComponent<SphereCollider>();
