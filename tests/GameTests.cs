@@ -222,6 +222,30 @@ public class GameTests
         Input.axes[car.steeringAxis] = 1;
         playUntil(7);
         Assert.True(car.transform.forward.x > 0.1f);
+        before = car.transform.position;
+        Engine.frame(0.1f);
+        Assert.InRange((car.transform.position - before).magnitude, 0, 2 * car.maxSpeed / 100);
+
+        // the stick let go, the car goes straight on along its heading
+        Input.axes[car.steeringAxis] = 0;
+        Engine.frame(0.1f);
+        Vector3 heading = car.transform.forward;
+        before = car.transform.position;
+        playUntil(8);
+        Assert.Equal(heading, car.transform.forward);
+        Assert.Equal(0, Vector3.Distance((car.transform.position - before) / (car.transform.position - before).magnitude, heading), 3);
+
+        // reverse is held to maxSpeed, and the car comes to a stop once the pedal is let go
+        Input.axes[car.accelAxis] = -1;
+        playUntil(18);
+        before = car.transform.position;
+        Engine.frame(0.1f);
+        Assert.InRange((car.transform.position - before).magnitude, (car.maxSpeed - 1) / 100, (car.maxSpeed + car.forwardForceFactor) / 100);
+        Input.axes[car.accelAxis] = 0;
+        playUntil(23);
+        before = car.transform.position;
+        Engine.frame(0.1f);
+        Assert.Equal(before, car.transform.position);
     }
 
     [Fact]

@@ -129,17 +129,3 @@ namespace UnityEngine.UIElements
     {
     }
 }
-
-namespace UnityEditor
-{
-    internal class Placeholder
-    {
-    }
-}
-
-namespace UnityEditor.SearchService
-{
-    internal class Placeholder
-    {
-    }
-}

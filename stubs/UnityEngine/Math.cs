@@ -106,6 +106,7 @@ namespace UnityEngine
         public const float Deg2Rad = (float)Math.PI / 180;
         public const float Rad2Deg = 180 / (float)Math.PI;
         public static float Tan(float f) => (float)Math.Tan(f);
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 
     public static class Random

@@ -1,6 +1,8 @@
 using UnityEngine;
+#if UNITY_EDITOR
 using UnityEditor;
 using UnityEditor.SearchService;
+#endif
 
 
 public class GameManager : MonoBehaviour

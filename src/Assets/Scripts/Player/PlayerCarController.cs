@@ -34,12 +34,17 @@ namespace ElbeBex
                 steeringDirection = (Quaternion.Euler(0, CommonTools.MapValue(Input.GetAxis(steeringAxis), -1, 1, -steeringAngle, steeringAngle), 0) * transform.forward);
                 currentAngle = CommonTools.MapValue(Input.GetAxis(steeringAxis), -1, 1, -steeringAngle, steeringAngle);
             }
+            else
+            {
+                steeringDirection = transform.forward;
+                currentAngle = 0;
+            }
 
             steeringAxisTransform.forward = steeringDirection;
             Debug.DrawRay(steeringAxisTransform.position, steeringDirection, Color.blue);
 
                         
-            Vector3 turningCenter = transform.position + transform.right * (Mathf.Tan(currentAngle) * Mathf.Rad2Deg * steeringAxisTransform.localPosition.z);
+            Vector3 turningCenter = transform.position + transform.right * (Mathf.Tan(currentAngle * Mathf.Deg2Rad) * steeringAxisTransform.localPosition.z);
             
 
             if (Input.GetAxis(accelAxis) > accelDeadzone || Input.GetAxis(accelAxis) < -accelDeadzone)
@@ -60,9 +65,19 @@ namespace ElbeBex
                 currentSpeed = maxSpeed;
             }
 
+            if (currentSpeed < -maxSpeed)
+            {
+                currentSpeed = -maxSpeed;
+            }
+
             if (currentSpeed > 0)
             {
                 currentSpeed--;
+            }
+
+            if (currentSpeed < 0)
+            {
+                currentSpeed = Mathf.Min(currentSpeed + 1, 0);
             }
         }
     }
