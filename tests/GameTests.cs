@@ -232,8 +232,9 @@ public class GameTests
         Vector3 heading = car.transform.forward;
         before = car.transform.position;
         playUntil(8);
+        step = car.transform.position - before;
         Assert.Equal(heading, car.transform.forward);
-        Assert.Equal(0, Vector3.Distance((car.transform.position - before) / (car.transform.position - before).magnitude, heading), 3);
+        Assert.Equal(0, Vector3.Distance(step / step.magnitude, heading), 3);
 
         // reverse is held to maxSpeed, and the car comes to a stop once the pedal is let go
         Input.axes[car.accelAxis] = -1;
