@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (not Unity's code): sound, UI, animation and navigation components,
-// and the engine's namespaces that the game names. It plays, draws and animates nothing.
+// Stand-in for the Unity engine (not Unity's code): sound, UI, animation and navigation
+// components. It plays, draws and animates nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,16 +116,3 @@ namespace UnityEngine.AI
     }
 }
 
-namespace UnityEngine.Analytics
-{
-    internal class Placeholder
-    {
-    }
-}
-
-namespace UnityEngine.UIElements
-{
-    internal class Placeholder
-    {
-    }
-}

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Analytics;
-using UnityEngine.SceneManagement;
-using UnityEngine.UIElements;
 
 public class LevelGenerator : MonoBehaviour
 {
