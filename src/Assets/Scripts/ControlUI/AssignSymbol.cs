@@ -167,21 +167,21 @@ public class AssignSymbol : MonoBehaviour
     {
         switch(id)
         {
-            case 0:
+            case ControlAssign.I_STEER:
                 return steer;
-            case 1:
+            case ControlAssign.I_ACCEL:
                 return accel;
-            case 2:
+            case ControlAssign.I_GEAR:
                 return gear;
-            case 3:
+            case ControlAssign.I_NAVI:
                 return navi;
-            case 4:
+            case ControlAssign.I_HORN:
                 return horn;
-            case 5:
+            case ControlAssign.I_SCRWIPER:
                 return wiper;
-            case 6:
+            case ControlAssign.I_AIRTEMP:
                 return air;
-            case 7:
+            case ControlAssign.I_LIGHT:
                 return slight;
             default:
                 return door; //8

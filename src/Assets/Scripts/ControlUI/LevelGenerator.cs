@@ -219,8 +219,8 @@ public class LevelGenerator : MonoBehaviour
     private Index2D getCarChunk()
     {
 
-        int chunk_x = (int)System.Math.Floor((car.transform.position.x + 25.0f) / 50.0f);
-        int chunk_z = (int)System.Math.Floor((car.transform.position.z + 25.0f) / 50.0f);
+        int chunk_x = (int)System.Math.Floor((car.transform.position.x + chunkdistance / 2) / chunkdistance);
+        int chunk_z = (int)System.Math.Floor((car.transform.position.z + chunkdistance / 2) / chunkdistance);
 
         return new Index2D(chunk_x, chunk_z);
     }
