@@ -10,11 +10,11 @@ public class NPCSpawner : MonoBehaviour
         
     }
 
-    public void spawnNPCSOnChunk(float minX, float minY, float maxX, float max)
+    public void spawnNPCSOnChunk(float minX, float minY, float maxX, float maxY)
     {
         for (int i = 0; i < npcsPerChunk; i++)
         {
-            GameObject npcCar = Instantiate(npcPrefab, new Vector3(Random.Range(minX, maxX), 0, Random.Range(minY, max)), Quaternion.identity);
+            GameObject npcCar = Instantiate(npcPrefab, new Vector3(Random.Range(minX, maxX), 0, Random.Range(minY, maxY)), Quaternion.identity);
             npcCar.GetComponent<NPC>().createAt(npcCar.transform);
         }
     }
