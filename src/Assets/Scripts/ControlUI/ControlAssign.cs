@@ -90,8 +90,7 @@ public static class ControlAssign
             }
 
             int selectedPlayer = random.Next(playerList.Count);
-            int nextAssignment = playerList[selectedPlayer];
-            playerAssignments[i] = nextAssignment;
+            playerAssignments[i] = playerList[selectedPlayer];
             playerList.RemoveAt(selectedPlayer);
         }
 

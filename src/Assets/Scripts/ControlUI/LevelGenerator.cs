@@ -227,8 +227,7 @@ public class LevelGenerator : MonoBehaviour
 
     private Chunk getNewRandomStreetChunk()
     {
-        Chunk newChunk = StreetChunks[rnd.Next(StreetChunks.Count)];
-        return newChunk;
+        return StreetChunks[rnd.Next(StreetChunks.Count)];
     }
 
     private Chunk getChunkByID(Index2D id)
@@ -245,7 +244,6 @@ public class LevelGenerator : MonoBehaviour
 
     private Chunk getNewRandomCrossRoadChunk()
     {
-        Chunk newChunk = CrossRoadChunks[rnd.Next(CrossRoadChunks.Count)];
-        return newChunk;
+        return CrossRoadChunks[rnd.Next(CrossRoadChunks.Count)];
     }
 }
